@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class CarModelsListItem : MonoBehaviour {
+	
+	private GameObject CONTROLLER_OBJ;
+	public GameObject CAR_NAME_LABEL, textureResize;
+	public string car_id, car_name;
+	
+	void Start () {
+		textureResize.GetComponent<UIWidget>().width = Screen.width;
+		CAR_NAME_LABEL.GetComponent<UILabel>().text = car_name;		
+	}
+	
+	void OnClick()
+	{
+		CONTROLLER_OBJ = GameObject.Find ("Controller");
+		CONTROLLER_OBJ.GetComponent<AddCar>().car_model = car_name;
+		CONTROLLER_OBJ.GetComponent<AddCar>().CombustibilPanel();
+	}
+	
+	void Update () {
+	
+	}
+}
