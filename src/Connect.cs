@@ -7,7 +7,7 @@ public class Connect : MonoBehaviour
 	private string result;
 	public bool loggedIn;
 	public GameObject nume_label, prenume_label, username_label, judet_label, oras_label, email_label, telephone_label;
-	private string URL			=		"http://autobook.example/cs_app.php";
+	public string URL			=		"http://autobook.example/cs_app.php";
 	private string hash			=		"YOUR_API_HASH";
 	public  string[] data		=		new string[20];
 	private Hashtable header	=		new Hashtable();

@@ -1,0 +1,73 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>The app as a user runs it: the scene from player/, the server stand-in in-process on a free port.</summary>
+static class App
+{
+    static readonly string url;
+    static int users;
+
+    static App()
+    {
+        var socket = new TcpListener(IPAddress.Loopback, 0);
+        socket.Start();
+        var port = ((IPEndPoint)socket.LocalEndpoint).Port;
+        socket.Stop();
+        AutoBookServer.CsApp.Start(port, Path.GetTempFileName() + ".json");
+        url = $"http://127.0.0.1:{port}/cs_app.php";
+        Environment.SetEnvironmentVariable("AUTOBOOK_URL", url);
+    }
+
+    /// <summary>Starts a new install of the app.</summary>
+    public static void Install()
+    {
+        Environment.SetEnvironmentVariable("AUTOBOOK_PREFS", Path.GetTempFileName() + ".json");
+        Scene.Load();
+    }
+
+    public static void Do(params string[] commands)
+    {
+        foreach (var command in commands)
+            Assert.Equal("", Player.Do(command));
+    }
+
+    public static bool Shown(string name) => GameObject.Find(name) != null;
+
+    public static string Text(string name) => GameObject.Find(name).GetComponent<UILabel>().text;
+
+    public static T Script<T>() => GameObject.Find("Controller").GetComponent<T>();
+
+    /// <summary>Sends a query to the server stand-in, as the app does.</summary>
+    public static string Query(params string[] fields)
+    {
+        var form = new List<KeyValuePair<string, string>> { new("hash", "") };
+        for (int i = 0; i < fields.Length; i += 2)
+            form.Add(new(fields[i], fields[i + 1]));
+        using var client = new HttpClient();
+        return client.PostAsync(url, new FormUrlEncodedContent(form)).Result.Content.ReadAsStringAsync().Result;
+    }
+
+    /// <summary>Stores a new user in the server, with the password "parola1", and returns the username.</summary>
+    public static string NewUser()
+    {
+        var username = "sofer" + ++users + DateTime.Now.Ticks;
+        Query("query", "addUser", "nume", "Popescu", "prenume", "Ion", "utilizator", username, "parola", "parola1",
+            "email", "ion@mail.example", "judet", "Cluj", "telefon", "0722000111");
+        return username;
+    }
+
+    /// <summary>Installs the app and logs in as a new user.</summary>
+    public static void LoggedIn()
+    {
+        Install();
+        Do("click LogIn_Button", "type username_field " + NewUser(), "type password_field parola1", "click LogInTest_Button");
+    }
+}

@@ -1,0 +1,26 @@
+using System.Text.RegularExpressions;
+using Xunit;
+using static App;
+
+public class StartTests
+{
+    [Fact]
+    public void NewInstallOpensOnMainPanelWithTheCountiesLoaded()
+    {
+        Install();
+        Assert.StartsWith("Controller\nMAIN_PANEL\n  LogIn_Button (button)\n", Player.Show());
+        Assert.Equal(43, Regex.Split(Script<Connect>().data[7], "</option>").Length);
+    }
+
+    [Fact]
+    public void LogInWithTheRightPasswordOnlyShowsTheFullName()
+    {
+        Install();
+        var username = NewUser();
+        Do("click LogIn_Button", "type username_field " + username, "type password_field gresit", "click LogInTest_Button");
+        Assert.True(Shown("LOG_IN_PANEL"));
+        Assert.False(Shown("CONNECTED_PANEL"));
+        Do("type password_field parola1", "click LogInTest_Button");
+        Assert.Equal("Popescu Ion", Text("fullname_label"));
+    }
+}
