@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
@@ -43,6 +44,10 @@ static class App
 
     public static string Text(string name) => GameObject.Find(name).GetComponent<UILabel>().text;
 
+    /// <summary>Each row of the list, its labels' texts joined by spaces.</summary>
+    public static string[] Rows(string list) => GameObject.Find(list).transform.Cast<Transform>()
+        .Select(row => string.Join(" ", row.Cast<Transform>().Select(child => child.GetComponent<UILabel>()?.text).Where(text => text != null))).ToArray();
+
     public static T Script<T>() => GameObject.Find("Controller").GetComponent<T>();
 
     /// <summary>Sends a query to the server stand-in, as the app does.</summary>
@@ -69,5 +74,14 @@ static class App
     {
         Install();
         Do("click LogIn_Button", "type username_field " + NewUser(), "type password_field parola1", "click LogInTest_Button");
+    }
+
+    /// <summary>Logs in as a new user who has one car, a Dacia Logan CJ01ABC, and opens it from the user's cars.</summary>
+    public static void OpenCar()
+    {
+        LoggedIn();
+        Query("query", "addNewCar", "user_id", Script<Connect>().data[0], "marca", "Dacia", "model", "Logan", "nr_inmatriculare", "CJ01ABC", "serie_sasiu", "UU1234",
+            "cilindree", "1461", "putere", "90", "combustibil", "Motorina", "nr_kilometri", "120000", "exp_itp", "01.05.2027", "exp_rca", "01.06.2027");
+        Do("click GetMyCars_Button", "click myCarsList 1");
     }
 }
