@@ -131,8 +131,8 @@ public class Controller : MonoBehaviour
         tsicTexture.GetComponent<UIWidget>().width = Screen.width;
         tsicTexture.GetComponent<UIWidget>().height = Screen.width * 10;
 
-        // This sets the row height on setDevizList, the quote car list, not on the terms list.
-        setDevizList.GetComponent<UIGrid>().cellHeight = tsicEnter;
+        // The terms list's row is as tall as the texture.
+        tsicList.GetComponent<UIGrid>().cellHeight = tsicEnter;
     }
     public void ShowConnectedPanel()
     {

@@ -26,6 +26,7 @@ public class Deviz : MonoBehaviour {
 		gameObject.GetComponent<Controller>().CONNECTED_PANEL.SetActive(true);
 		StartCoroutine(gameObject.GetComponent<Connect>().SendServiceDeviz(car_id,messageDeviz));
 		DevizWindow.SetActive(false);
+		DevizList.SetActive(true);
 		gameObject.GetComponent<MessageBox>().show_window("Cererea Dumneavoastra a fost inregistrata");	
     }
 	

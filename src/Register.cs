@@ -158,6 +158,8 @@ public class Register : MonoBehaviour {
 		float heightArr = Screen.width / 6.7f;
 		
 		string bundleString = gameObject.GetComponent<Connect>().data[7];
+		foreach (Transform child in JUDET_LIST.transform)
+			GameObject.Destroy(child.gameObject);
 
 		for (int index = 0; index < 42; index++) 
 			{

@@ -14,6 +14,7 @@ using Xunit;
 static class App
 {
     static readonly string url;
+    public static readonly string dataFile = Path.GetTempFileName() + ".json";
     static int users;
 
     static App()
@@ -22,7 +23,7 @@ static class App
         socket.Start();
         var port = ((IPEndPoint)socket.LocalEndpoint).Port;
         socket.Stop();
-        AutoBookServer.CsApp.Start(port, Path.GetTempFileName() + ".json");
+        AutoBookServer.CsApp.Start(port, dataFile);
         url = $"http://127.0.0.1:{port}/cs_app.php";
         Environment.SetEnvironmentVariable("AUTOBOOK_URL", url);
     }
@@ -76,12 +77,17 @@ static class App
         Do("click LogIn_Button", "type username_field " + NewUser(), "type password_field parola1", "click LogInTest_Button");
     }
 
-    /// <summary>Logs in as a new user who has one car, a Dacia Logan CJ01ABC, and opens it from the user's cars.</summary>
-    public static void OpenCar()
+    /// <summary>Logs in as a new user who has one car, a Dacia Logan CJ01ABC.</summary>
+    public static void WithACar()
     {
         LoggedIn();
         Query("query", "addNewCar", "user_id", Script<Connect>().data[0], "marca", "Dacia", "model", "Logan", "nr_inmatriculare", "CJ01ABC", "serie_sasiu", "UU1234",
             "cilindree", "1461", "putere", "90", "combustibil", "Motorina", "nr_kilometri", "120000", "exp_itp", "01.05.2027", "exp_rca", "01.06.2027");
+    }
+
+    public static void OpenCar()
+    {
+        WithACar();
         Do("click GetMyCars_Button", "click myCarsList 1");
     }
 }

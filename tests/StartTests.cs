@@ -23,4 +23,30 @@ public class StartTests
         Do("type password_field parola1", "click LogInTest_Button");
         Assert.Equal("Popescu Ion", Text("fullname_label"));
     }
+
+    [Fact]
+    public void TermsShowTheTextureOneScreenWideAndTenTall()
+    {
+        Install();
+        Do("click TermeniSiConditii");
+        var texture = UnityEngine.GameObject.Find("tsicTexture").GetComponent<UIWidget>();
+        Assert.Equal((1080, 10800), (texture.width, texture.height));
+        Assert.Equal(10800f, Script<Controller>().tsicList.GetComponent<UIGrid>().cellHeight);
+    }
+
+    [Fact]
+    public void BackKeyShowsTheBackWindowAndEndsTheAppOnMainAndConnectedScreens()
+    {
+        Install();
+        Do("click LogIn_Button", "back");
+        Assert.True(Shown("MAIN_PANEL"));
+        Do("back");
+        Assert.True(UnityEngine.Engine.quit);
+        Install();
+        Do("click QuitButton");
+        Assert.True(UnityEngine.Engine.quit);
+        LoggedIn();
+        Do("back");
+        Assert.True(UnityEngine.Engine.quit);
+    }
 }
