@@ -14,8 +14,7 @@ using Xunit;
 static class App
 {
     static readonly string url;
-    public static readonly string dataFile = Path.GetTempFileName() + ".json";
-    static int users;
+    public static readonly string dataFile = TempFile();
 
     static App()
     {
@@ -31,9 +30,11 @@ static class App
     /// <summary>Starts a new install of the app.</summary>
     public static void Install()
     {
-        Environment.SetEnvironmentVariable("AUTOBOOK_PREFS", Path.GetTempFileName() + ".json");
+        Environment.SetEnvironmentVariable("AUTOBOOK_PREFS", TempFile());
         Scene.Load();
     }
+
+    static string TempFile() => Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 
     public static void Do(params string[] commands)
     {
@@ -64,7 +65,7 @@ static class App
     /// <summary>Stores a new user in the server, with the password "parola1", and returns the username.</summary>
     public static string NewUser()
     {
-        var username = "sofer" + ++users + DateTime.Now.Ticks;
+        var username = "sofer" + DateTime.Now.Ticks;
         Query("query", "addUser", "nume", "Popescu", "prenume", "Ion", "utilizator", username, "parola", "parola1",
             "email", "ion@mail.example", "judet", "Cluj", "telefon", "0722000111");
         return username;
