@@ -131,13 +131,10 @@ public static class Scene
         var row = new GameObject(name);
         row.AddComponent<T>();
         row.AddComponent<BoxCollider>();
-        var children = new Dictionary<string, GameObject> { ["textureResize"] = new GameObject("textureResize") };
-        children["textureResize"].AddComponent<UIWidget>();
+        Child(row, "textureResize", typeof(UIWidget));
         foreach (var label in labels)
-            (children[label] = new GameObject(label)).AddComponent<UILabel>();
-        foreach (var child in children.Values)
-            child.transform.parent = row.transform;
-        Wire(row.GetComponent<T>(), children);
+            Child(row, label, typeof(UILabel));
+        Wire(row.GetComponent<T>(), row.transform.Cast<Transform>().ToDictionary(child => child.gameObject.name, child => child.gameObject));
         named[name] = row;
     }
 
