@@ -64,7 +64,7 @@ public static class Player
         {
             screen.Append(new string(' ', 2 * depth)).Append(obj.name);
             if (obj.GetComponent<UILabel>() is UILabel label)
-                screen.Append(": ").Append(label.text.Replace("\n", " | "));
+                screen.Append(": ").Append(label.text?.Replace("\n", " | "));
             if (obj.GetComponent<UIInput>() is UIInput input)
                 screen.Append(" [").Append(input.value).Append(']');
             if (obj.GetComponents<MonoBehaviour>().Any(b => b.GetType().GetMethod("OnClick", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null))

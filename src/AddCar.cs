@@ -47,7 +47,6 @@ public class AddCar : MonoBehaviour {
 			register_car();
 			this.gameObject.GetComponent<Controller>().SetInactivePanels();
 			this.gameObject.GetComponent<Controller>().CONNECTED_PANEL.SetActive(true);
-			this.gameObject.GetComponent<MessageBox>().show_window("Masina a fost adaugata cu succes");
 		} else {
 			this.gameObject.GetComponent<MessageBox>().show_window(message_popup);
 		}
@@ -63,6 +62,7 @@ public class AddCar : MonoBehaviour {
 			foreach(Transform child in combustibilList.transform) {
 				Destroy(child.gameObject);
 			}
+			combustibilList.transform.DetachChildren();
 		}
 		
 		this.gameObject.GetComponent<Controller>().SetInactivePanels();

@@ -21,9 +21,8 @@ public class AddDeviz : MonoBehaviour {
 		{
 			CONTROLLER_OBJ.GetComponent<MessageBox>().show_window("Va rugam sa completati numarul de kilometrii la data devizului");
 		} else {
-			StartCoroutine(CONTROLLER_OBJ.GetComponent<Connect>().SendDeviz(car_id, kilometri, denumirePiesa));
+			CONTROLLER_OBJ.GetComponent<Connect>().StartCoroutine(CONTROLLER_OBJ.GetComponent<Connect>().SendDeviz(car_id, kilometri, denumirePiesa));
 			CONTROLLER_OBJ.GetComponent<Controller>().SingleCarPanel();
-			CONTROLLER_OBJ.GetComponent<MessageBox>().show_window("Devizul dumneavoastra a fost adaugat cu succes");
 		}
 	}
 }

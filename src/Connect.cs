@@ -7,7 +7,7 @@ public class Connect : MonoBehaviour
 	private string result;
 	public bool loggedIn;
 	public GameObject nume_label, prenume_label, username_label, judet_label, oras_label, email_label, telephone_label;
-	public string URL			=		"http://autobook.example/cs_app.php";
+	public string URL			=		"https://autobook.example/cs_app.php";
 	private string hash			=		"YOUR_API_HASH";
 	public  string[] data		=		new string[20];
 	private Hashtable header	=		new Hashtable();
@@ -38,12 +38,13 @@ public class Connect : MonoBehaviour
 		if(download.error != null)
 		{
 			print(download.error);
+			result = string.Empty;
 		} else {
 			result = download.text;
 			download.Dispose();
 		}
 		
-		if(result != string.Empty) {
+		if(result.Contains(",")) {
 			data[0] = Regex.Split(result, ",")[1] as string;
 			if(Regex.Split(result, ",")[0] == "true")
 			{
@@ -59,6 +60,8 @@ public class Connect : MonoBehaviour
 				yield return new WaitForSeconds(1f);
 				this.gameObject.GetComponent<Controller>().LogIn_Button();
 			}
+		} else {
+			this.gameObject.GetComponent<Controller>().LogIn_Button();
 		}
 	}
 	
@@ -114,6 +117,7 @@ public class Connect : MonoBehaviour
 		if(download.error != null)
 		{
 			print(download.error);
+			yield break;
 		} else {
 			result = download.text;
 			
@@ -331,8 +335,10 @@ public class Connect : MonoBehaviour
 		if(download.error != null)
 		{
 			print(download.error);
+			this.gameObject.GetComponent<MessageBox>().show_window(download.error);
 		} else {
 			download.Dispose();
+			this.gameObject.GetComponent<MessageBox>().show_window("Devizul dumneavoastra a fost adaugat cu succes");
 		}
 	}
 	
@@ -379,8 +385,10 @@ public class Connect : MonoBehaviour
 		if(download.error != null)
 		{
 			print(download.error);
+			this.gameObject.GetComponent<MessageBox>().show_window(download.error);
 		} else {
 			download.Dispose();
+			this.gameObject.GetComponent<MessageBox>().show_window("Masina a fost adaugata cu succes");
 		}
 	}
 	
@@ -403,6 +411,7 @@ public class Connect : MonoBehaviour
 		if(download.error != null)
 		{
 			print(download.error);
+			data[8] = download.error;
 		} else {
 			data[8] = download.text;
 			

@@ -253,6 +253,7 @@ public class Controller : MonoBehaviour
 			{
 				GameObject.Destroy(child.gameObject);
 			}
+		 myCarsList.transform.DetachChildren();
 		}
 
         SetInactivePanels();
@@ -299,6 +300,7 @@ public class Controller : MonoBehaviour
 			{
 				GameObject.Destroy(child.gameObject);
 			}
+		 carsList.transform.DetachChildren();
 		}        
         
         SetInactivePanels();

@@ -160,6 +160,7 @@ public class Register : MonoBehaviour {
 		string bundleString = gameObject.GetComponent<Connect>().data[7];
 		foreach (Transform child in JUDET_LIST.transform)
 			GameObject.Destroy(child.gameObject);
+		JUDET_LIST.transform.DetachChildren();
 
 		for (int index = 0; index < 42; index++) 
 			{

@@ -84,10 +84,11 @@ public class ViewCarPanel : MonoBehaviour {
 		// clear the existing items in the list
 		if(devizeList)
 			foreach (Transform child in devizeList.transform) {
-				// Destroy only takes effect at the end of the frame, so old rows are still
-				// children when Reposition runs below.
+				// Destroy only takes effect at the end of the frame, so the old rows are also
+				// detached below, or Reposition would still lay them out.
 				Destroy(child.gameObject);
 				}
+		devizeList.transform.DetachChildren();
 		
 		this.gameObject.GetComponent<Controller>().SetInactivePanels();
 		this.gameObject.GetComponent<Controller>().DEVIZE_PANEL.SetActive(true);

@@ -50,7 +50,18 @@ static class App
     public static string[] Rows(string list) => GameObject.Find(list).transform.Cast<Transform>()
         .Select(row => string.Join(" ", row.Cast<Transform>().Select(child => child.GetComponent<UILabel>()?.text).Where(text => text != null))).ToArray();
 
+    /// <summary>Where the list's grid put its first row: 0 when no old row is laid out before it.</summary>
+    public static float FirstRowY(string list) => GameObject.Find(list).transform.GetChild(0).localPosition.y;
+
     public static T Script<T>() => GameObject.Find("Controller").GetComponent<T>();
+
+    /// <summary>Does the commands while the server can't be reached.</summary>
+    public static void Offline(params string[] commands)
+    {
+        Script<Connect>().URL = "http://127.0.0.1:9/cs_app.php";
+        Do(commands);
+        Script<Connect>().URL = url;
+    }
 
     /// <summary>Sends a query to the server stand-in, as the app does.</summary>
     public static string Query(params string[] fields)

@@ -38,6 +38,8 @@ public class CarTests
         Do("type exp_itp_input 01.05.2027", "type exp_rca_input 1.6.27", "click add_car_button");
         Assert.Equal("Data expirare asigurare invalida\n", Text("MESSAGE_LABEL"));
         Assert.True(Shown("ADD_CAR_PANEL_2"));
+        Offline("type exp_rca_input 01.06.2027", "click add_car_button");
+        Assert.NotEqual("Masina a fost adaugata cu succes", Text("MESSAGE_LABEL"));
         Assert.Equal("0<cars>", Query("query", "getUserCars", "user_id", Script<Connect>().data[0]));
     }
 
@@ -54,6 +56,10 @@ public class CarTests
         StepOne("B12ABC", "WVW123");
         Do("click AddCar_PanelOne");
         Assert.True(Shown("ADD_CAR_PANEL_1"));
+        Do("back", "back", "click carModelsList 3");
+        Assert.Equal(0f, FirstRowY("combustibilList"));
+        Do("back", "back");
+        Assert.Equal(0f, FirstRowY("carsList"));
     }
 
     [Fact]
@@ -63,6 +69,8 @@ public class CarTests
         Assert.Equal("CJ01ABC", Text("topLabel"));
         Do("click MyCarsPanel");
         Assert.Equal(new[] { "CJ01ABC Logan" }, Rows("myCarsList"));
+        Do("back", "click GetMyCars_Button");
+        Assert.Equal(0f, FirstRowY("myCarsList"));
         Do("click BackToConnect_Button");
         Assert.True(Shown("CONNECTED_PANEL"));
     }
@@ -92,10 +100,14 @@ public class CarTests
         Do("click AddCarteService", "click Ulei");
         Assert.Equal("Va rugam sa completati numarul de kilometrii la data devizului", Text("MESSAGE_LABEL"));
         Assert.True(Shown("COMPLETARE_CS_PANEL"));
-        Do("type devizInput 125000", "click Ulei");
+        Offline("type devizInput 125000", "click Ulei");
+        Assert.NotEqual("Devizul dumneavoastra a fost adaugat cu succes", Text("MESSAGE_LABEL"));
+        Do("click AddCarteService", "click Ulei");
         Assert.Equal("Devizul dumneavoastra a fost adaugat cu succes", Text("MESSAGE_LABEL"));
         Assert.True(Shown("CAR_PANEL"));
         Do("click viewCarteService");
         Assert.Equal(new[] { $"\n{System.DateTime.Now:dd.MM.yyyy}\n125000 km\nUlei\nCJ01ABC" }, Rows("devizeList"));
+        Do("click SingleCarPanel", "click viewCarteService");
+        Assert.Equal(0f, FirstRowY("devizeList"));
     }
 }

@@ -34,5 +34,6 @@ public class QuoteAndShopTests
         Assert.True(Shown("CONNECTED_PANEL"));
         Do("click GetJudete_Parteneri");
         Assert.Equal(42, Rows("JUDET_LIST").Length);
+        Assert.Equal(0f, FirstRowY("JUDET_LIST"));
     }
 }

@@ -17,7 +17,10 @@ public class StartTests
     {
         Install();
         var username = NewUser();
-        Do("click LogIn_Button", "type username_field " + username, "type password_field gresit", "click LogInTest_Button");
+        Do("click LogIn_Button", "type username_field " + username, "type password_field parola1");
+        Offline("click LogInTest_Button");
+        Assert.True(Shown("LOG_IN_PANEL"));
+        Do("type password_field gresit", "click LogInTest_Button");
         Assert.True(Shown("LOG_IN_PANEL"));
         Assert.False(Shown("CONNECTED_PANEL"));
         Do("type password_field parola1", "click LogInTest_Button");

@@ -22,6 +22,7 @@ namespace UnityEngine
         {
             public IEnumerator routine;
             public double resumeAt;
+            public MonoBehaviour owner;
         }
 
         public static readonly List<GameObject> scene = new();
@@ -63,10 +64,10 @@ namespace UnityEngine
         }
 
         /// <summary>Runs the coroutine at once up to its first yield.</summary>
-        internal static void StartCoroutine(IEnumerator routine)
+        internal static void StartCoroutine(IEnumerator routine, MonoBehaviour owner)
         {
             if (routine != null)
-                Step(new Coroutine { routine = routine });
+                Step(new Coroutine { routine = routine, owner = owner });
         }
 
         static void Step(Coroutine coroutine)
@@ -102,6 +103,8 @@ namespace UnityEngine
             }
             foreach (var behaviour in behaviours.Where(b => b.gameObject.activeInHierarchy))
                 Call(behaviour, "Update");
+            // As in Unity, a coroutine stops when its behaviour's object is deactivated.
+            coroutines.RemoveAll(coroutine => !coroutine.owner.gameObject.activeInHierarchy);
             foreach (var coroutine in coroutines.Where(Ready).ToList())
                 Step(coroutine);
             foreach (var obj in toDestroy)

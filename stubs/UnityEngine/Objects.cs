@@ -118,6 +118,12 @@ namespace UnityEngine
 
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
+
+        public void DetachChildren()
+        {
+            foreach (var child in children.ToList())
+                child.parent = null;
+        }
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
     }
 
@@ -125,9 +131,9 @@ namespace UnityEngine
     {
         internal bool started;
 
-        public void StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(routine);
-        public void StartCoroutine(string methodName) => Engine.StartCoroutine((IEnumerator)Engine.Call(this, methodName));
-        public void StartCoroutine(string methodName, object value) => Engine.StartCoroutine((IEnumerator)Engine.Call(this, methodName, value));
+        public void StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(routine, this);
+        public void StartCoroutine(string methodName) => Engine.StartCoroutine((IEnumerator)Engine.Call(this, methodName), this);
+        public void StartCoroutine(string methodName, object value) => Engine.StartCoroutine((IEnumerator)Engine.Call(this, methodName, value), this);
 
         public static void print(object message) => Console.Error.WriteLine(message);
     }
