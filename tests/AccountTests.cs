@@ -60,7 +60,7 @@ public class AccountTests
     public void RegisterStopsWithoutTheServer()
     {
         var url = Environment.GetEnvironmentVariable("AUTOBOOK_URL");
-        Environment.SetEnvironmentVariable("AUTOBOOK_URL", "http://127.0.0.1:9/cs_app.php");
+        Environment.SetEnvironmentVariable("AUTOBOOK_URL", NoServer);
         Install();
         Environment.SetEnvironmentVariable("AUTOBOOK_URL", url);
         StepOne("maria", "abcdef", "abcdef");

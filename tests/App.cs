@@ -14,6 +14,8 @@ using Xunit;
 static class App
 {
     static readonly string url;
+    /// <summary>An address where no server answers.</summary>
+    public const string NoServer = "http://127.0.0.1:9/cs_app.php";
     public static readonly string dataFile = TempFile();
 
     static App()
@@ -58,7 +60,7 @@ static class App
     /// <summary>Does the commands while the server can't be reached.</summary>
     public static void Offline(params string[] commands)
     {
-        Script<Connect>().URL = "http://127.0.0.1:9/cs_app.php";
+        Script<Connect>().URL = NoServer;
         Do(commands);
         Script<Connect>().URL = url;
     }

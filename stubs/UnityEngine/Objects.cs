@@ -124,6 +124,7 @@ namespace UnityEngine
             foreach (var child in children.ToList())
                 child.parent = null;
         }
+
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
     }
 
