@@ -72,7 +72,7 @@ public class AddCar : MonoBehaviour {
 		string conversionString  = "Motorina<next>Benzina<next>Electric";
 		for(int i=0; i<3; i++)
 		{
-			combustibilPrefab.GetComponent<Combustibil>().combustibil = Regex.Split(conversionString, "<next>")[i] as string;
+			combustibilPrefab.GetComponent<Combustibil>().combustibil = Regex.Split(conversionString, "<next>")[i];
 			combustibilPrefab.GetComponent<BoxCollider>().size = new Vector3(width, height, 1);
 			NGUITools.AddChild(combustibilList, combustibilPrefab);
 		}

@@ -45,7 +45,7 @@ public class Connect : MonoBehaviour
 		}
 		
 		if(result.Contains(",")) {
-			data[0] = Regex.Split(result, ",")[1] as string;
+			data[0] = Regex.Split(result, ",")[1];
 			if(Regex.Split(result, ",")[0] == "true")
 			{
 				loggedIn = true;
@@ -125,13 +125,13 @@ public class Connect : MonoBehaviour
 		}
 		
 		data[2] = result;
-		nume_label.GetComponent<UILabel>().text = Regex.Split(result, "<next>")[0] as string;
-		prenume_label.GetComponent<UILabel>().text = Regex.Split(result, "<next>")[1] as string;
-		username_label.GetComponent<UILabel>().text = Regex.Split(result, "<next>")[2] as string;
-		judet_label.GetComponent<UILabel>().text = Regex.Split(result, "<next>")[5] as string;
-		oras_label.GetComponent<UILabel>().text = Regex.Split(result, "<next>")[6] as string;
-		email_label.GetComponent<UILabel>().text = Regex.Split(result, "<next>")[3] as string;
-		telephone_label.GetComponent<UILabel>().text = Regex.Split(result, "<next>")[7] as string;
+		nume_label.GetComponent<UILabel>().text = Regex.Split(result, "<next>")[0];
+		prenume_label.GetComponent<UILabel>().text = Regex.Split(result, "<next>")[1];
+		username_label.GetComponent<UILabel>().text = Regex.Split(result, "<next>")[2];
+		judet_label.GetComponent<UILabel>().text = Regex.Split(result, "<next>")[5];
+		oras_label.GetComponent<UILabel>().text = Regex.Split(result, "<next>")[6];
+		email_label.GetComponent<UILabel>().text = Regex.Split(result, "<next>")[3];
+		telephone_label.GetComponent<UILabel>().text = Regex.Split(result, "<next>")[7];
 	}
 	
 	public IEnumerator getCarData(string car_id)
@@ -425,7 +425,7 @@ public class Connect : MonoBehaviour
 		} else {
 			this.gameObject.GetComponent<Controller>().SetInactivePanels();
 			this.gameObject.GetComponent<Controller>().REGISTER_PANEL_SECOND.SetActive(true);
-			this.gameObject.GetComponent<MessageBox>().show_window(data[8] as string);
+			this.gameObject.GetComponent<MessageBox>().show_window(data[8]);
 		}
 	}
 }
