@@ -124,15 +124,15 @@ public class Controller : MonoBehaviour
 
         // The terms screen is sized from screen width only. The texture and collider are one width
         // wide and ten widths tall, so on a 1080-pixel screen they are 1080 by 10800.
-        float tsicHeight = Screen.width;
-        float tsicEnter = Screen.width * 10f;
+        float tsicWidth = Screen.width;
+        float tsicHeight = Screen.width * 10f;
 
-        tsicObject.GetComponent<BoxCollider>().size = new Vector3(tsicHeight, tsicEnter, 1f);
+        tsicObject.GetComponent<BoxCollider>().size = new Vector3(tsicWidth, tsicHeight, 1f);
         tsicTexture.GetComponent<UIWidget>().width = Screen.width;
         tsicTexture.GetComponent<UIWidget>().height = Screen.width * 10;
 
         // The terms list's row is as tall as the texture.
-        tsicList.GetComponent<UIGrid>().cellHeight = tsicEnter;
+        tsicList.GetComponent<UIGrid>().cellHeight = tsicHeight;
     }
     public void ShowConnectedPanel()
     {
