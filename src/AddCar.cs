@@ -69,10 +69,10 @@ public class AddCar : MonoBehaviour {
 		this.gameObject.GetComponent<Controller>().COMBUSTIBIL_PANEL.SetActive(true);
 		float width = Screen.width;
 		float height = Screen.width/6.7f;
-		string conversionString  = "Motorina<next>Benzina<next>Electric";
+		string combustibilString  = "Motorina<next>Benzina<next>Electric";
 		for(int i=0; i<3; i++)
 		{
-			combustibilPrefab.GetComponent<Combustibil>().combustibil = Regex.Split(conversionString, "<next>")[i];
+			combustibilPrefab.GetComponent<Combustibil>().combustibil = Regex.Split(combustibilString, "<next>")[i];
 			combustibilPrefab.GetComponent<BoxCollider>().size = new Vector3(width, height, 1);
 			NGUITools.AddChild(combustibilList, combustibilPrefab);
 		}

@@ -183,11 +183,11 @@ public class Controller : MonoBehaviour
         string devizData = gameObject.GetComponent<Connect>().data[10];
         int numberCars;
        
-        string companyCars = Regex.Split(devizData, "<cars>")[0];
+        string countCars = Regex.Split(devizData, "<cars>")[0];
 		
 		// If the count is missing or not numeric, TryParse leaves 0 and no rows are added. A count
 		// larger than the number of cars in the reply throws an index error.
-		int.TryParse(companyCars, out numberCars);
+		int.TryParse(countCars, out numberCars);
 
         if (numberCars > 0)
         {
@@ -266,9 +266,9 @@ public class Controller : MonoBehaviour
 		
 		int numberCars;
 		 
-		string companyCars = Regex.Split(userMyCars, "<cars>")[0];
+		string countCars = Regex.Split(userMyCars, "<cars>")[0];
 		
-		int.TryParse(companyCars, out numberCars);
+		int.TryParse(countCars, out numberCars);
 		
 		if(numberCars > 0)
 		{
@@ -316,9 +316,9 @@ public class Controller : MonoBehaviour
 		
 		int numberCars;
 		 
-		string companyCars = Regex.Split(carsAll, "<cars>")[0];
+		string countCars = Regex.Split(carsAll, "<cars>")[0];
 		
-		int.TryParse(companyCars, out numberCars);
+		int.TryParse(countCars, out numberCars);
 		
 		if(numberCars > 0)
 		{
@@ -354,9 +354,9 @@ public class Controller : MonoBehaviour
 		
 		int numberCars;
 		 
-		string companyCars = Regex.Split(carsModels, "<cars>")[0];
+		string countCars = Regex.Split(carsModels, "<cars>")[0];
 		
-		int.TryParse(companyCars, out numberCars);
+		int.TryParse(countCars, out numberCars);
 		
 		if(numberCars > 0)
 		{

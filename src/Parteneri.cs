@@ -74,9 +74,9 @@ public class Parteneri : MonoBehaviour {
 		
 		int numberCompanies;
 		 
-		string companyCompanies = Regex.Split(companyAll, "<parteneri>")[0];
+		string countCompanies = Regex.Split(companyAll, "<parteneri>")[0];
 		
-		int.TryParse(companyCompanies, out numberCompanies);
+		int.TryParse(countCompanies, out numberCompanies);
 
 		if(numberCompanies > 0)
 		{

@@ -157,15 +157,15 @@ public class Register : MonoBehaviour {
 		float widthArr = Screen.width;
 		float heightArr = Screen.width / 6.7f;
 		
-		string bundleString = gameObject.GetComponent<Connect>().data[7];
+		string judeteString = gameObject.GetComponent<Connect>().data[7];
 		foreach (Transform child in JUDET_LIST.transform)
 			GameObject.Destroy(child.gameObject);
 		JUDET_LIST.transform.DetachChildren();
 
 		for (int index = 0; index < 42; index++) 
 			{
-			string judetJud = Regex.Split(bundleString, "</option>")[index];
-			JUDET_PREFAB.GetComponent<JudeteListItem>().judet_name = judetJud;
+			string judetName = Regex.Split(judeteString, "</option>")[index];
+			JUDET_PREFAB.GetComponent<JudeteListItem>().judet_name = judetName;
 
 			// main_scope sets both the county back button and what a click on a row does.
 			if(main_scope == "register")
