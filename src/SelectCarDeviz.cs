@@ -23,7 +23,6 @@ public class SelectCarDeviz : MonoBehaviour {
     {
         CONTROLLER_OBJ = GameObject.Find("Controller");
         CONTROLLER_OBJ.GetComponent<Deviz>().car_id = car_id;
-        CONTROLLER_OBJ = GameObject.Find("Controller");
         // Hides the car list while the form is open. CancelDeviz and SendDeviz show it again.
         CONTROLLER_OBJ.GetComponent<Controller>().setDevizList.SetActive(false);
         CONTROLLER_OBJ.GetComponent<Controller>().DEVIZ_WINDOW.SetActive(true);
